@@ -1,0 +1,12 @@
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// Holds nothing beyond an empty constructor.
+	/// </summary>
+	public class EmptyClass
+	{
+		public EmptyClass ()
+		{
+		}
+	}
+}

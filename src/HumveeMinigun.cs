@@ -1,0 +1,113 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+
+/// <summary>
+/// Enemy that drives to the base on a navigation path and fires its turret at the current target;
+/// reaching the base counts as survived.
+/// </summary>
+public class HumveeMinigun : EnemyScript
+{
+    NavMeshAgent agent;
+    public Transform humveeSoldierTurret;
+    public Transform firePoint;
+    public GameObject projectile;
+    private GameObject _spawnedObj1;
+    private Vector3 currentPos;
+    private Quaternion currentRot;
+    public ParticleSystem ps;
+    public AudioSource audio;
+ 
+    public override void Init()
+    {
+        audio = GetComponent<AudioSource>();
+        agent = GetComponent<NavMeshAgent>();
+        // The destination is set once here, so the path is never recomputed if the base moves.
+        agent.SetDestination(targetBase.position);
+
+
+    }
+ 
+
+    private void FixedUpdate()
+    {
+        if (target)
+        {
+            AimTarget();
+            FireIfIsTime();
+        }
+
+        // Exhaust emission is only ever turned off here, never back on.
+        if (isMoving == false)
+        {
+            ParticleSystem.EmissionModule emission = ps.emission;
+
+            emission.enabled = false;
+            
+         }
+
+        // While a path is still pending, remainingDistance is not meaningful, so arrival is
+        // checked only after the path is ready.
+        if (!agent.pathPending)
+        {
+            if (agent.remainingDistance <= agent.stoppingDistance)
+            {
+                Debug.Log("arrived");
+                Survived();
+            }
+        }
+
+    }
+
+    public void Survived()
+    {
+        // Survival costs a tenth of max health in defence points, e.g. maxHealth 250 gives 25,
+        // truncated by integer division.
+        levelMaster.ReceiveEvent("EnemySurvived", maxHealth/10, gameObject.transform);
+        Destroy(gameObject);
+    }
+    public override void AimTarget()
+    {
+        humveeSoldierTurret.LookAt(target);
+    }
+
+    public override void Explode()
+    {
+        dead = true;
+        audio.Play();
+        Debug.Log("explosion and broken parts @ " + transform.position);
+        Instantiate(explosion, transform.position, Quaternion.identity);
+        createBrokenPartsAndDestroy();
+    }
+
+    private void createBrokenPartsAndDestroy()
+    {
+        currentPos = transform.position;
+        currentRot = transform.rotation;
+
+        // The blast centre is offset by a whole number from -5 to 4 on X and Z, since integer
+        // Random.Range excludes the upper bound.
+        var Explosion_Center = currentPos + new Vector3(UnityEngine.Random.Range(-5, 5), 0, UnityEngine.Random.Range(-5, 5));
+        // Destroy takes effect at the end of the frame, so the position and rotation read above
+        // are still valid here.
+        Destroy(gameObject);
+        brokenVehicle = Instantiate(brokenPartsPrefab, currentPos, currentRot) as GameObject;
+        Collider[] Col = Physics.OverlapSphere(Explosion_Center, explosionRadius);
+        foreach (Collider Hit in Col)
+        {
+            if (Hit.attachedRigidbody == null)
+            { continue; }
+            Hit.attachedRigidbody.AddExplosionForce(explosionPower, Explosion_Center, explosionRadius, 2, ForceMode.Impulse);
+        }
+
+    }
+
+    public override void FireProjectile()
+    {
+        nextFireTime = Time.time + reloadTime;
+        _spawnedObj1 = Instantiate(projectile, firePoint.position, firePoint.rotation) as GameObject;
+        // The owner tag is passed so the projectile can tell who fired it.
+        _spawnedObj1.SendMessage("setOwner",gameObject.tag);
+
+    }
+}

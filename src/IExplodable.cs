@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Anything that can be told to explode.
+/// </summary>
+public interface IExplodable 
+{
+	void Explode ();
+}

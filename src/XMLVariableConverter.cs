@@ -1,0 +1,9 @@
+/// <summary>
+/// Holds nothing beyond an empty constructor.
+/// </summary>
+public class XMLVariableConverter
+{
+	public XMLVariableConverter ()
+	{
+	}
+}
