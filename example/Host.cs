@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -15,7 +14,6 @@ public static class Host
 
     public static void Start()
     {
-        SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("scene " + scene.buildIndex + " " + scene.name);
         Scenes.Register();
         Engine.Load(0);
         Engine.Step();

@@ -7,7 +7,7 @@ public class DefenseCoin : CoinScript
     override
     public void SignalCoinValue()
     {
-        // Sends a CoinDefense event with value 0 and this coin's transform.
-        levelMaster.ReceiveEvent("CoinDefense", 0, gameObject.transform);
+        // Sends a CoinDefense event with the coin's defense value and this coin's transform.
+        levelMaster.ReceiveEvent("CoinDefense", defense, gameObject.transform);
     }
 }

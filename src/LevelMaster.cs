@@ -343,7 +343,8 @@ public class LevelMaster : MonoBehaviour
 
     private void CheckAmmoAndUpdate(int ammo)
     {
-        // A refill is not applied once ammo is already at zero or below.
+        // The notice shows once the shot leaves no ammo.
+        UpdateAmmoForWeaponInUse(ammo);
         if (getAmmoForWeaponInUse() <= 0)
         {
             
@@ -353,7 +354,6 @@ public class LevelMaster : MonoBehaviour
         else
         {
             UI.SetOutOfAmmo(false);
-            UpdateAmmoForWeaponInUse(ammo);
             UI.UpdateWeapons(usedWeapon.name, PutAmmosInArray());
         }
     }
@@ -411,8 +411,8 @@ public class LevelMaster : MonoBehaviour
                 Instantiate(CoinAmmo, transform.position, transform.rotation);
             }else if (result - CoinAmmoProb <= CoinDefenseProb)
             {
-                // This band only logs and spawns no coin.
                 print("Coin Defense Generated! ");
+                Instantiate(CoinDefense, transform.position, transform.rotation);
             }else if (result - CoinAmmoProb - CoinDefenseProb <= CoinWeapoProb)
             {
                 print("Coin Weapon Generated! ");

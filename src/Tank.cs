@@ -108,9 +108,9 @@ public class Tank : EnemyScript
 			
 			
 			
-			// Only box colliders on Enemy objects are hit, so each enemy with several colliders is
-			// damaged at most once per box collider.
-			if (!nearerWallFound && col.gameObject.tag == "Enemy" && getColliderType(col.ToString()) == "BoxCollider")
+			// Only box colliders on the targets it aims at, turrets and base structures, are hit, so
+			// each target with several colliders is damaged at most once per box collider.
+			if (!nearerWallFound && (col.gameObject.tag == "DefenseTurret" || col.gameObject.tag == "BaseStructure") && getColliderType(col.ToString()) == "BoxCollider")
 			{
                 Debug.DrawLine(firePoint.position, position, Color.yellow, 0.1f, false);
 				Instantiate(shotExplosion, gameObject.transform.position, Quaternion.identity);
