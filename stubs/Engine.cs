@@ -224,13 +224,13 @@ namespace UnityEngine
         }
 
         /// <summary>Copies the whole hierarchy; references into the original point at the copy's own parts.</summary>
-        internal static GameObject Clone(GameObject original, Vector3? position, Quaternion? rotation)
+        internal static GameObject Clone(GameObject original, Vector3 position, Quaternion rotation)
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var root = CloneTree(original, null, map);
             root.name = original.name + "(Clone)";
-            root.transform.localPosition = position ?? original.transform.position;
-            root.transform.localRotation = rotation ?? original.transform.rotation;
+            root.transform.localPosition = position;
+            root.transform.localRotation = rotation;
             foreach (var pair in map)
                 if (pair.Key is Component source && !(source is Transform)) CopyFields(source, (Component)pair.Value, map);
             foreach (var go in root.GetComponentsInChildren<Transform>()) AwakeObject(go.gameObject);

@@ -13,7 +13,7 @@ namespace UnityEngine
         public bool enabled = true;
 
         /// <summary>This renderer's own material.</summary>
-        public Material material { get => own ??= new Material("Standard"); set => own = value; }
+        public Material material => own ??= new Material("Standard");
     }
 
     public class MeshRenderer : Renderer

@@ -35,9 +35,6 @@ namespace UnityEngine
         public override bool Equals(object other) => other is null ? !this : ReferenceEquals(this, other);
         public override int GetHashCode() => id;
 
-        public static T Instantiate<T>(T original) where T : Object =>
-            (T)(Object)Engine.Clone(original as GameObject, null, null);
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)(Object)Engine.Clone(original as GameObject, position, rotation);
 
@@ -113,7 +110,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         internal override bool Alive => !destroyed && !(gameObject is null) && !gameObject.destroyed;
@@ -164,7 +161,7 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get => parentTransform; set => SetParent(value, true); }
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {

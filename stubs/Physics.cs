@@ -50,16 +50,9 @@ namespace UnityEngine
         internal override Vector3 HalfSize => new Vector3(radius, radius, radius);
     }
 
-    public class CapsuleCollider : Collider
-    {
-        public float radius = 0.5f;
-        public float height = 2;
-        internal override Vector3 HalfSize => new Vector3(radius, Math.Max(height / 2, radius), radius);
-    }
-
     public class Rigidbody : Component
     {
-        public Vector3 velocity;
+        internal Vector3 velocity;
         public float mass = 1;
         public bool useGravity = true;
 

@@ -22,6 +22,8 @@ public class WeaponTests
         Assert.Equal(2f, controller.sensitivityX);
         Assert.Equal(10, used);
         Assert.Equal(used, Game.Count("TurretRound(Clone)"));
+        var flash = Game.Master.weapons[0].GetComponent<Miniguns>().fireShotDX[0];
+        Assert.Equal((false, used / 2), (flash.emission.enabled, flash.particleCount));
         Assert.Equal(Game.Find<UI_GameInfo>().emptyColor, Game.Object("AmmoBar").GetComponentsInChildren<UnityEngine.UI.Image>()[24].color);
         Game.Run("wait 0.5");
         Assert.Equal("590", Game.Text("Ammo"));
