@@ -92,14 +92,14 @@ namespace UnityEngine
             frameCount++;
             Time.deltaTime = frameTime * Time.timeScale;
             time += Time.deltaTime;
-            keysDown.Clear();
             keysDown.UnionWith(nextKeys);
             nextKeys.Clear();
             mouseDown = nextClick.HasValue;
             if (nextClick.HasValue) mousePosition = nextClick.Value;
             nextClick = null;
 
-            foreach (var go in Live()) AwakeObject(go);
+            foreach (var go in Live())
+                if (go.activeInHierarchy) AwakeObject(go);
             foreach (var b in Behaviours())
                 if (!b.started) { b.started = true; Call(b, "Start"); }
             if (Time.timeScale > 0)
