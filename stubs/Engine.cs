@@ -41,13 +41,18 @@ namespace UnityEngine
         public static void Load(int buildIndex)
         {
             foreach (var go in objects.ToArray()) DestroyNow(go);
+            ClearScene();
+            activeScene = new Scene(scenes[buildIndex].name, buildIndex);
+            scenes[buildIndex].build();
+            SceneManager.OnLoaded(activeScene);
+        }
+
+        static void ClearScene()
+        {
             objects.Clear();
             coroutines.Clear();
             destroys.Clear();
             Physics.contacts.Clear();
-            activeScene = new Scene(scenes[buildIndex].name, buildIndex);
-            scenes[buildIndex].build();
-            SceneManager.OnLoaded(activeScene);
         }
 
         internal static void RequestLoad(int buildIndex) => pendingScene = buildIndex;
@@ -58,10 +63,7 @@ namespace UnityEngine
         public static void Reset()
         {
             scenes.Clear();
-            objects.Clear();
-            coroutines.Clear();
-            destroys.Clear();
-            Physics.contacts.Clear();
+            ClearScene();
             nextKeys.Clear();
             nextClick = null;
             pendingScene = null;
