@@ -108,7 +108,7 @@ public static class Scenes
         camera.transform.LookAt(new Vector3(0, 0, 60), Vector3.up);
         camera.AddComponent<Camera>();
         camera.AddComponent<CameraDeAlpha>();
-        Make("EnemyTarget", null, 0, 1, 22, "EnemyTarget");
+        Make("EnemyTarget", null, 0, 1, 26, "EnemyTarget");
         var hitMarker = Make("HitMarker", null, 0, 5, 20);
         hitMarker.AddComponent<MeshRenderer>();
         hitMarker.AddComponent<FlashSprite>();

@@ -25,13 +25,12 @@ namespace UnityEngine
         }
 
         internal abstract Vector3 HalfSize { get; }
-        internal virtual Vector3 Center => Vector3.zero;
 
         internal (Vector3 min, Vector3 max) Bounds()
         {
             var s = transform.lossyScale;
             var half = Vector3.Scale(HalfSize, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
-            var c = transform.TransformPoint(Center);
+            var c = transform.position;
             return (c - half, c + half);
         }
     }
@@ -39,9 +38,7 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
-        public Vector3 center;
         internal override Vector3 HalfSize => size / 2;
-        internal override Vector3 Center => center;
     }
 
     public class SphereCollider : Collider

@@ -43,14 +43,14 @@ public class EnemyTests
         Game.Start(2, () =>
         {
             Game.FirstWave(0, 1, 0);
-            Game.Object("Spawner1").transform.position = new Vector3(0, 3, 55);
-            Game.Master.health = 15;
+            Game.Master.health = 35;
         });
-        Game.Until(() => Game.Text("Health") != "15", 8);
-        Assert.Equal("5", Game.Text("Health"));
+        Game.Until(() => Game.Text("Health") != "35", 17);
+        Assert.Equal("25", Game.Text("Health"));
         Assert.False(Game.Open("Defeat"));
-        Game.Until(() => Game.Open("Defeat"), 3);
+        Game.Until(() => Game.Open("Defeat"), 7);
         Assert.Equal(("-5", 0f), (Game.Text("Health"), Time.timeScale));
+        Assert.Equal(27, Game.Find<Tank>().transform.position.z, 0.5f);
     }
 
     [Fact]
