@@ -224,7 +224,7 @@ public static class Scenes
         var agent = vehicle.AddComponent<NavMeshAgent>();
         agent.speed = speed;
         agent.stoppingDistance = 1;
-        vehicle.AddComponent<AudioSource>();
+        vehicle.AddComponent<AudioSource>().clip = new AudioClip("vehicle explosion", 2);
         var canvas = Make("EnemyCanvas", vehicle, 0, 3);
         canvas.AddComponent<CameraFacingBillboard>();
         var background = Make("HealthBackground", canvas);

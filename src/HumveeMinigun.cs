@@ -47,8 +47,8 @@ public class HumveeMinigun : EnemyScript
          }
 
         // While a path is still pending, remainingDistance is not meaningful, so arrival is
-        // checked only after the path is ready.
-        if (!agent.pathPending)
+        // checked only after the path is ready, and only until the humvee is gone.
+        if (!agent.pathPending && !dead)
         {
             if (agent.remainingDistance <= agent.stoppingDistance)
             {
@@ -61,6 +61,8 @@ public class HumveeMinigun : EnemyScript
 
     public void Survived()
     {
+        // Destroy waits for the end of the frame, so later fixed steps must not report it again.
+        dead = true;
         // Survival costs a tenth of max health in defence points, e.g. maxHealth 250 gives 25,
         // truncated by integer division.
         levelMaster.ReceiveEvent("EnemySurvived", maxHealth/10, gameObject.transform);
@@ -74,7 +76,8 @@ public class HumveeMinigun : EnemyScript
     public override void Explode()
     {
         dead = true;
-        audio.Play();
+        // The sound plays on its own object, since this one is destroyed at the end of the frame.
+        AudioSource.PlayClipAtPoint(audio.clip, transform.position);
         Debug.Log("explosion and broken parts @ " + transform.position);
         Instantiate(explosion, transform.position, Quaternion.identity);
         createBrokenPartsAndDestroy();

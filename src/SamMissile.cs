@@ -33,6 +33,8 @@ public class SamMissile : Projectile {
     override public void Explode()
     {
         Instantiate(explosion, transform.position, Quaternion.identity);
+        // Stops Update, so the missile explodes once while the delayed destroy waits.
+        enabled = false;
         Destroy(gameObject, 0.5f);
     }
 

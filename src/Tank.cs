@@ -69,7 +69,7 @@ public class Tank : EnemyScript
     public override void Explode()
     {
         dead = true;
-        audio.Play();
+        AudioSource.PlayClipAtPoint(audio.clip, transform.position);
         Instantiate(explosion, transform.position, Quaternion.identity);
         createBrokenPartsAndDestroy();
     }

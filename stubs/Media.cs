@@ -62,7 +62,10 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public AudioClip(string name) { this.name = name; }
+        public AudioClip(string name, float length = 0) { this.name = name; this.length = length; }
+
+        /// <summary>Seconds, as the maker of the clip gives them.</summary>
+        public float length { get; }
     }
 
     public class AudioSource : Behaviour
@@ -73,6 +76,17 @@ namespace UnityEngine
 
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
+
+        /// <summary>Plays the clip on a new object at that point, removed when the clip ends.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var player = new GameObject("One shot audio");
+            player.transform.position = position;
+            var source = player.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Destroy(player, clip.length);
+        }
     }
 
     public class ParticleSystem : Component

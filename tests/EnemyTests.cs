@@ -11,7 +11,13 @@ public class EnemyTests
         float z = humvee.transform.position.z;
         Game.Run("wait 1");
         Assert.InRange(z - humvee.transform.position.z, 7.5f, 8.5f);
-        Game.Until(() => humvee == null, 12);
+        var agent = humvee.GetComponent<NavMeshAgent>();
+        Game.Until(() => agent.remainingDistance <= agent.stoppingDistance, 12);
+        // Two fixed steps in one frame, as the engine runs them after a long frame.
+        humvee.SendMessage("FixedUpdate");
+        humvee.SendMessage("FixedUpdate");
+        Game.Run("wait 0.02");
+        Assert.True(humvee == null);
         Assert.Equal("90", Game.Text("DefensePoints"));
 
         Game.Master.spawners[2].StartWave(1, 0);
@@ -58,6 +64,7 @@ public class EnemyTests
     {
         Game.Start(2, () => Game.FirstWave(1, 0, 0));
         var humvee = Game.Find<HumveeMinigun>();
+        var clip = humvee.GetComponent<AudioSource>().clip;
         Game.Run("send LevelMaster SignalFireOn");
         Game.Until(() => humvee.health < 100, 3);
         Assert.Equal(humvee.health / 100f, humvee.healthBar.fillAmount);
@@ -68,6 +75,8 @@ public class EnemyTests
         Game.Run("send LevelMaster SignalFireOff");
         Assert.Equal("100", Game.Text("Score"));
         Assert.Equal(1, Game.Count("BrokenParts(Clone)"));
+        var sound = Game.Object("One shot audio").GetComponent<AudioSource>();
+        Assert.Equal((clip, true), (sound.clip, sound.isPlaying));
         Assert.True(Game.Object("Explosion(Clone)").GetComponent<AudioSource>().isPlaying);
         Game.Run("wait 2");
         Assert.Equal(0, Game.Count("Explosion(Clone)"));

@@ -30,7 +30,7 @@ public class RoundTests
         var renderer = missile.GetComponent<MeshRenderer>();
         Object.Destroy(humvee);
         Game.Run("wait 0.1");
-        Assert.True(Game.Count("Explosion(Clone)") > 0);
+        Assert.Equal(1, Game.Count("Explosion(Clone)"));
         Game.Run("wait 0.5");
         Assert.True(missile == null);
         Assert.False(renderer.enabled);
