@@ -50,8 +50,9 @@ public class Cannon : Weapon
         InitPS();
         // Fire kicks the barrels back by reloadTime/2 and the recoil returns them in steps of
         // 1/100 of reloadTime, so about 50 frames. For example, reload 1 gives a kick of 0.5 and
-        // steps of 0.01.
+        // steps of 0.01. At rest the whole kick has returned.
         recoilSpan = reloadTime / 100;
+        recoil = reloadTime / 2;
     }
 
     protected void InitContext()
@@ -125,8 +126,8 @@ public class Cannon : Weapon
             }
         }
 
-        // Each shot starts a new recoil coroutine, so recoil is reset to count from zero.
-        recoil = 0f;
+        // Each shot adds its kick to what the running recoil coroutines still have to return.
+        recoil -= reloadTime / 2;
         StartCoroutine("animateRecoil");
 
         // Each shot costs two cannon ammo.
@@ -184,7 +185,7 @@ public class Cannon : Weapon
     {
         // The index comes from fireShotDX's length but is also used on fireShotSX, so that array
         // needs at least as many emitters.
-        return UnityEngine.Random.Range(0, fireShotDX.Length - 1);
+        return UnityEngine.Random.Range(0, fireShotDX.Length);
     }
 
     //functions to make the sensors callable

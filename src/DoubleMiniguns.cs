@@ -69,7 +69,8 @@ public class DoubleMiniguns : Miniguns {
     }
 
     /// <summary>
-    /// Each call spawns four rounds, one per fire point, and costs four minigun ammo.
+    /// Each call spawns four rounds, one per fire point, and costs four minigun ammo, or what is
+    /// left when less.
     /// </summary>
     protected new void Fire()
     {
@@ -97,7 +98,8 @@ public class DoubleMiniguns : Miniguns {
         _spawnedObj4.SendMessage("setOwner", gameObject.tag);
         _spawnedObj4.SendMessage("setDamage", myDamage);
 
-        levelMaster.UpdateAmmo(-4);
+        levelMaster.UpdateAmmo(-Mathf.Min(4, levelMaster.minigunAmmo));
+        if (levelMaster.minigunAmmo <= 0) audioSource.Stop();
     }
 
     /// <summary>
@@ -113,6 +115,6 @@ public class DoubleMiniguns : Miniguns {
     /// </summary>
     private int pickRandomEmitter ()
     {
-        return Random.Range(0, fireShotDX.Length - 1);
+        return Random.Range(0, fireShotDX.Length);
     }
 }

@@ -83,13 +83,13 @@ public class Miniguns : Weapon
             _spawnedObj1.SendMessage("setOwner", gameObject.tag);
             _spawnedObj1.SendMessage("setDamage", myDamage);
 
-            // Both projectiles take firePointDX's rotation, so the pair flies parallel.
-            _spawnedObj2 = Instantiate(projectileType, firePointSX.position, firePointDX.rotation) as GameObject;
+            _spawnedObj2 = Instantiate(projectileType, firePointSX.position, firePointSX.rotation) as GameObject;
             _spawnedObj2.SendMessage("setOwner", gameObject.tag);
             _spawnedObj2.SendMessage("setDamage", myDamage);
 
-            // Each pair costs two rounds, so with one round left a final pair still fires.
-            levelMaster.UpdateAmmo(-2);
+            // Each pair costs two rounds; with one round left the final pair takes only that one.
+            levelMaster.UpdateAmmo(-Mathf.Min(2, levelMaster.minigunAmmo));
+            if (levelMaster.minigunAmmo <= 0) StopSound();
 
     }
 
@@ -98,9 +98,9 @@ public class Miniguns : Weapon
     }
 
     private int pickRandomEmitter() {
-        // The int Range excludes the upper bound, so the last emitter is never chosen; the index
+        // The int Range excludes the upper bound, so any emitter can be chosen; the index
         // from fireShotDX also indexes fireShotSX, so that array needs at least as many entries.
-        return Random.Range(0, fireShotDX.Length-1);
+        return Random.Range(0, fireShotDX.Length);
     }
 
     public void SetFiring(){
@@ -109,7 +109,7 @@ public class Miniguns : Weapon
         // Lower sensitivity applies while the trigger is held even if ammo is empty.
         controller.setSensitivity(fireSensitivityX, fireSensitivityY);
         if (levelMaster.minigunAmmo > 0) {
-            // The loop starts only with ammo, but nothing stops it when ammo runs out mid-burst.
+            // The loop starts only with ammo, and Fire stops it when ammo runs out mid-burst.
             PlaySound();
         }
     }
