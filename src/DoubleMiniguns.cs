@@ -98,8 +98,8 @@ public class DoubleMiniguns : Miniguns {
         _spawnedObj4.SendMessage("setOwner", gameObject.tag);
         _spawnedObj4.SendMessage("setDamage", myDamage);
 
-        levelMaster.UpdateAmmo(-Mathf.Min(4, levelMaster.minigunAmmo));
-        if (levelMaster.minigunAmmo <= 0) audioSource.Stop();
+        levelMaster.UpdateAmmo(-4);
+        if (levelMaster.minigunAmmo <= 0) StopSound();
     }
 
     /// <summary>

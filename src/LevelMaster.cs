@@ -320,7 +320,8 @@ public class LevelMaster : MonoBehaviour
     }
     public void UpdateAmmo(int ammo)
     {
-        CheckAmmoAndUpdate( ammo );
+        // A shot takes at most what the weapon in use has left.
+        CheckAmmoAndUpdate( Mathf.Max(ammo, -getAmmoForWeaponInUse()) );
         UI.UpdateAmmo(getAmmoForWeaponInUse(), ScaleAmmoForHUD());
     }
 

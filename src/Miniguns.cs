@@ -87,8 +87,8 @@ public class Miniguns : Weapon
             _spawnedObj2.SendMessage("setOwner", gameObject.tag);
             _spawnedObj2.SendMessage("setDamage", myDamage);
 
-            // Each pair costs two rounds; with one round left the final pair takes only that one.
-            levelMaster.UpdateAmmo(-Mathf.Min(2, levelMaster.minigunAmmo));
+            // Each pair costs two rounds; with one round left a final pair still fires and takes it.
+            levelMaster.UpdateAmmo(-2);
             if (levelMaster.minigunAmmo <= 0) StopSound();
 
     }
@@ -127,7 +127,7 @@ public class Miniguns : Weapon
         audioSource.Play();
     }
 
-    private void StopSound(){
+    protected void StopSound(){
         audioSource.Stop();
     }
 

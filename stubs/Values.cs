@@ -159,7 +159,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-        public static int Min(int a, int b) => Math.Min(a, b);
+        public static int Max(int a, int b) => Math.Max(a, b);
         internal static float Clamp01(float t) => t < 0 ? 0 : t > 1 ? 1 : t;
     }
 
