@@ -90,17 +90,17 @@ public class HumveeMinigun : EnemyScript
 
         // The blast centre is offset by a whole number from -5 to 4 on X and Z, since integer
         // Random.Range excludes the upper bound.
-        var Explosion_Center = currentPos + new Vector3(UnityEngine.Random.Range(-5, 5), 0, UnityEngine.Random.Range(-5, 5));
+        var explosionCenter = currentPos + new Vector3(UnityEngine.Random.Range(-5, 5), 0, UnityEngine.Random.Range(-5, 5));
         // Destroy takes effect at the end of the frame, so the position and rotation read above
         // are still valid here.
         Destroy(gameObject);
         brokenVehicle = Instantiate(brokenPartsPrefab, currentPos, currentRot) as GameObject;
-        Collider[] Col = Physics.OverlapSphere(Explosion_Center, explosionRadius);
-        foreach (Collider Hit in Col)
+        Collider[] colliders = Physics.OverlapSphere(explosionCenter, explosionRadius);
+        foreach (Collider hit in colliders)
         {
-            if (Hit.attachedRigidbody == null)
+            if (hit.attachedRigidbody == null)
             { continue; }
-            Hit.attachedRigidbody.AddExplosionForce(explosionPower, Explosion_Center, explosionRadius, 2, ForceMode.Impulse);
+            hit.attachedRigidbody.AddExplosionForce(explosionPower, explosionCenter, explosionRadius, 2, ForceMode.Impulse);
         }
 
     }

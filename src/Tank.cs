@@ -91,7 +91,7 @@ public class Tank : EnemyScript
 			Collider col = hit.collider;
 			Vector3 position = hit.point;
 			
-			var gameObject = hit.collider.gameObject ;
+			var objHit = hit.collider.gameObject ;
 			
 			
 			
@@ -100,8 +100,8 @@ public class Tank : EnemyScript
 			if(col.gameObject.tag == "Wall")
 			{
 				nearerWallFound = true;
-				Instantiate(shotExplosion, gameObject.transform.position, Quaternion.identity);
-				gameObject.SendMessage("TakeDamage", myDamage);
+				Instantiate(shotExplosion, objHit.transform.position, Quaternion.identity);
+				objHit.SendMessage("TakeDamage", myDamage);
 				
 				break;
 			}
@@ -113,8 +113,8 @@ public class Tank : EnemyScript
 			if (!nearerWallFound && (col.gameObject.tag == "DefenseTurret" || col.gameObject.tag == "BaseStructure") && getColliderType(col.ToString()) == "BoxCollider")
 			{
                 Debug.DrawLine(firePoint.position, position, Color.yellow, 0.1f, false);
-				Instantiate(shotExplosion, gameObject.transform.position, Quaternion.identity);
-				gameObject.SendMessage("TakeDamage", myDamage);
+				Instantiate(shotExplosion, objHit.transform.position, Quaternion.identity);
+				objHit.SendMessage("TakeDamage", myDamage);
 				
 				
 				
@@ -134,15 +134,15 @@ public class Tank : EnemyScript
 
         // Same random blast offset as the other vehicles, but with an upward modifier of 1 instead
         // of 2.
-        var Explosion_Center = currentPos + new Vector3(UnityEngine.Random.Range(-5, 5), 0, UnityEngine.Random.Range(-5, 5));
+        var explosionCenter = currentPos + new Vector3(UnityEngine.Random.Range(-5, 5), 0, UnityEngine.Random.Range(-5, 5));
         Destroy(gameObject);
         brokenVehicle = Instantiate(brokenPartsPrefab, currentPos, currentRot) as GameObject;
-        Collider[] Col = Physics.OverlapSphere(Explosion_Center, explosionRadius);
-        foreach (Collider Hit in Col)
+        Collider[] colliders = Physics.OverlapSphere(explosionCenter, explosionRadius);
+        foreach (Collider hit in colliders)
         {
-            if (Hit.attachedRigidbody == null)
+            if (hit.attachedRigidbody == null)
             { continue; }
-            Hit.attachedRigidbody.AddExplosionForce(explosionPower, Explosion_Center, explosionRadius, 1, ForceMode.Impulse);
+            hit.attachedRigidbody.AddExplosionForce(explosionPower, explosionCenter, explosionRadius, 1, ForceMode.Impulse);
         }
 
     }
