@@ -117,7 +117,7 @@ public class Cannon : Weapon
 
             // Every hit point also deals myDamage/3 (integer division, so 10 gives 3) to each
             // Enemy-tagged collider within 5 units, on top of any direct damage.
-            AddExplosionForce(point);
+            DamageEnemiesNear(point);
 
             // Direct damage passes only through BoxColliders.
             if (coll.gameObject.tag == "Enemy" && getColliderType(coll.ToString()) == "BoxCollider")
@@ -134,7 +134,7 @@ public class Cannon : Weapon
         levelMaster.UpdateAmmo(-2); // cannon ammo gets updated
     }
 
-    private void AddExplosionForce(Vector3 position)
+    private void DamageEnemiesNear(Vector3 position)
     {
         Collider[] colliders = Physics.OverlapSphere(position, 5.0f);
         for (int i = 0; i < colliders.Length; i++)

@@ -400,7 +400,7 @@ public class LevelMaster : MonoBehaviour
         }
     }
 
-    private void getLuckyUpgrade(Transform  transform)
+    private void getLuckyUpgrade(Transform spawnPoint)
     {
         if (IsLucky())
         {
@@ -409,15 +409,15 @@ public class LevelMaster : MonoBehaviour
             int result = UnityEngine.Random.Range(0, 100);
             if ( result <= CoinAmmoProb)
             {
-                Instantiate(CoinAmmo, transform.position, transform.rotation);
+                Instantiate(CoinAmmo, spawnPoint.position, spawnPoint.rotation);
             }else if (result - CoinAmmoProb <= CoinDefenseProb)
             {
                 print("Coin Defense Generated! ");
-                Instantiate(CoinDefense, transform.position, transform.rotation);
+                Instantiate(CoinDefense, spawnPoint.position, spawnPoint.rotation);
             }else if (result - CoinAmmoProb - CoinDefenseProb <= CoinWeapoProb)
             {
                 print("Coin Weapon Generated! ");
-                Instantiate(CoinMinigun, transform.position, transform.rotation);
+                Instantiate(CoinMinigun, spawnPoint.position, spawnPoint.rotation);
             }
         }
     }

@@ -67,10 +67,10 @@ public class UI_GameInfo : MonoBehaviour
     void Start()
     {
         // find all the messages panels
-        Text[] test = GetComponentsInChildren<Text>();
+        Text[] texts = GetComponentsInChildren<Text>();
         // Fields are matched by child object name and overwrite inspector values when a match is
         // found.
-        foreach (Text t in test)
+        foreach (Text t in texts)
         {
             if (t.name.Equals("Debug")) { debug = t; }
             if (t.name.Equals("Score")) { score = t; }
@@ -182,9 +182,9 @@ public class UI_GameInfo : MonoBehaviour
     /// healthLeft upward are set empty, and lit ticks are recoloured only in the low and alert
     /// bands.
     /// </summary>
-    public void UpdateHealth(int inputScore, int healthLeft)
+    public void UpdateHealth(int healthPoints, int healthLeft)
     {
-        health.text = string.Empty + inputScore;
+        health.text = string.Empty + healthPoints;
 
         if (healthLeft != -1)
         {
@@ -219,9 +219,9 @@ public class UI_GameInfo : MonoBehaviour
     /// <summary>
     /// Uses the same tick rules as UpdateHealth, with -1 skipping the bar update.
     /// </summary>
-    public void UpdateAmmo(int inputScore, int ammoLeft)
+    public void UpdateAmmo(int ammoAmount, int ammoLeft)
     {
-        ammo.text = string.Empty + inputScore;
+        ammo.text = string.Empty + ammoAmount;
 
         //di default ammoLeft vale -1 max, quindi quando viene inizializzata la UI fai
         //partire i quadretti corrispondenti a 1 e non zero
@@ -278,9 +278,9 @@ public class UI_GameInfo : MonoBehaviour
         }
     }
 
-    public void UpdateWave(string inputScore)
+    public void UpdateWave(string waveText)
     {
-        wave.text = string.Empty + inputScore;
+        wave.text = string.Empty + waveText;
     }
  
 
