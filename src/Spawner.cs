@@ -44,7 +44,7 @@ public class Spawner : MonoBehaviour
     {
         nextEnemySpawnTime += enemySpawnInterval;
         // Enemies appear 2 units below the spawner.
-        var _spawnedObj1 = Instantiate(enemyPrefab, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y - 2, this.gameObject.transform.position.z), this.gameObject.transform.rotation) as GameObject;
+        Instantiate(enemyPrefab, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y - 2, this.gameObject.transform.position.z), this.gameObject.transform.rotation);
         enemiesSpawned++;
         if (enemiesSpawned >= enemiesPerWave)
         {
